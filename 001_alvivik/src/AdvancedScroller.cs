@@ -151,6 +151,14 @@ namespace alvivik
         private void tScrollTimer_Tick(object sender, EventArgs e)
         {
             iLoopCounter++;
+            try
+            {
+                a(this, new ScrollEventArgs(ScrollEventType.SmallIncrement, iLoopCounter));
+            }
+            catch
+            {
+                //don't care about failed event calls
+            }
             Invalidate();   //call the paint event to process everything
         }
 
@@ -617,11 +625,27 @@ namespace alvivik
         public void StartScroll()
         {
             this.tScrollTimer.Start();
+            try
+            {
+                b(this, new ScrollEventArgs(ScrollEventType.First, iLoopCounter));
+            }
+            catch
+            {
+                //don't care about failed event calls
+            }
         }
 
         public void StopScroll()
         {
             this.tScrollTimer.Stop();
+            try
+            {
+                c(this, new ScrollEventArgs(ScrollEventType.EndScroll, iLoopCounter));
+            }
+            catch
+            {
+                //don't care about failed event calls
+            }
         }
 
         public int LoadScrollData(string Resource)
