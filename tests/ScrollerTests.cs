@@ -29,6 +29,17 @@ public class ScrollerTests
         return sPath;
     }
 
+    // Scrolls one pixel a millisecond until bDone says so, for 20 seconds at the most.
+    private static void ScrollUntil(AdvScroller cScroller, Func<bool> bDone)
+    {
+        cScroller.Speed = 1;
+        cScroller.StartScroll();
+        DateTime dEnd = DateTime.Now.AddSeconds(20);
+        while (!bDone() && DateTime.Now < dEnd)
+        { Application.DoEvents(); }
+        cScroller.StopScroll();
+    }
+
     // Runs the scroller until its Scroll event reports iTicks, and draws that frame.
     private static Bitmap Frame(HostForm fHost, int iTicks)
     {
@@ -44,12 +55,7 @@ public class ScrollerTests
             }
         };
         cScroller.Scroll += hTick;
-        cScroller.Speed = 1;
-        cScroller.StartScroll();
-        DateTime dEnd = DateTime.Now.AddSeconds(20);
-        while (!bDone && DateTime.Now < dEnd)
-        { Application.DoEvents(); }
-        cScroller.StopScroll();
+        ScrollUntil(cScroller, () => bDone);
         cScroller.Scroll -= hTick;
         Assert.True(bDone);
         return bFrame;
@@ -156,11 +162,7 @@ public class ScrollerTests
             int iLast = 0;
             bool bWrapped = false;
             fHost.cScroller.Scroll += (o, e) => { bWrapped |= e.NewValue < iLast; iLast = e.NewValue; };
-            fHost.cScroller.StartScroll();
-            DateTime dEnd = DateTime.Now.AddSeconds(20);
-            while (!bWrapped && DateTime.Now < dEnd)
-            { Application.DoEvents(); }
-            fHost.cScroller.StopScroll();
+            ScrollUntil(fHost.cScroller, () => bWrapped);
             Assert.True(bWrapped);
         }
     }
@@ -188,12 +190,7 @@ public class ScrollerTests
             fHost.cScroller.ScrollStart += (o, e) => iStarts++;
             fHost.cScroller.Scroll += (o, e) => iScrolls++;
             fHost.cScroller.ScrollStop += (o, e) => iStops++;
-            fHost.cScroller.Speed = 1;
-            fHost.cScroller.StartScroll();
-            DateTime dEnd = DateTime.Now.AddSeconds(20);
-            while (iScrolls < 3 && DateTime.Now < dEnd)
-            { Application.DoEvents(); }
-            fHost.cScroller.StopScroll();
+            ScrollUntil(fHost.cScroller, () => iScrolls >= 3);
             Assert.Equal(1, iStarts);
             Assert.True(iScrolls >= 3);
             Assert.Equal(1, iStops);
