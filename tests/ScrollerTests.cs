@@ -99,6 +99,7 @@ public class ScrollerTests
             Assert.True(rRed.Left > 100 && rRed.Right <= 200, "right row " + rRed);
             Assert.True(rBlue.Left >= 0 && rBlue.Right < 100, "left row " + rBlue);
             Assert.True(rBlue.Top > rRed.Bottom + 40, "rows in order with the gap " + rRed + rBlue);
+            Assert.Equal(0, fHost.cScroller.LoadScrollData(NewFile("{ Text = \"+1\"; }")));
         }
     }
 

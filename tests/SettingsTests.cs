@@ -61,7 +61,7 @@ public class SettingsTests
     public void GetAllChildOfNodeListsChildrenOrGivesNull()
     {
         cSettings cConfig = new cSettings(NewFile());
-        Assert.Null(cConfig.GetAllChildOfNode("Settings/Window"));
+        Assert.Throws<RegistryOperationsException>(() => cConfig.GetAllChildOfNode("Settings/Window"));
         cConfig.WriteSetting("Window", "Width", "640", false);
         cConfig.WriteSetting("Window", "Height", "480", false);
         Assert.Equal(new[] { "Width|640", "Height|480" }, cConfig.GetAllChildOfNode("Settings/Window"));

@@ -40,7 +40,7 @@ namespace alvivik
         private int iLineMargin = 2;
         private string sNoDataSourceFound = "< Unable to Find Source File >";
         private string sDataSourceEmpty = "< Data Source Empty >";
-        private Encoding encCurrent = Encoding.UTF7;
+        private Encoding encCurrent = Encoding.UTF8;
         private List<ScrollItem> cScrollItems = new List<ScrollItem>();
         #endregion
 
@@ -315,7 +315,10 @@ namespace alvivik
                 }
 
                 //draw the text
-                g.DrawString(s.Text, s.Font, new SolidBrush(s.Color), TextOffsetX, this.iCurTextPos + iItemOffset + CurentOffsetY);
+                using (SolidBrush bText = new SolidBrush(s.Color))
+                {
+                    g.DrawString(s.Text, s.Font, bText, TextOffsetX, this.iCurTextPos + iItemOffset + CurentOffsetY);
+                }
             }
         }
 
@@ -579,6 +582,7 @@ namespace alvivik
                 if (cDataStream.Length < 1)
                 {
                     //zero length stream found
+                    cDataStream.Close();
                     cScrollItems.Add(new ScrollItem(this, sDataSourceEmpty));
                     return 2;
                 }
@@ -588,7 +592,7 @@ namespace alvivik
                 Byte[] bBytes = new Byte[cDataStream.Length];
                 cDataStream.Read(bBytes, 0, bBytes.Length);
                 cDataStream.Close();
-                // Bytes are decoded with SourceEncoding, which is UTF-7 unless changed.
+                // Bytes are decoded with SourceEncoding, which is UTF-8 unless changed.
                 string sResult = encCurrent.GetString(bBytes);
 
                 Regex r1 = new Regex(re1, RegexOptions.Multiline | RegexOptions.IgnoreCase | RegexOptions.Singleline);

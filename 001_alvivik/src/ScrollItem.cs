@@ -26,8 +26,10 @@ namespace alvivik
         {
             get
             {
-                Graphics g = cHost.CreateGraphics();
-                return g.MeasureString(Text, Font);
+                using (Graphics g = cHost.CreateGraphics())
+                {
+                    return g.MeasureString(Text, Font);
+                }
             }
         }
 

@@ -84,7 +84,7 @@ namespace SettingsXML
                     convertedNodes[x] = childNodes[x].Name + "|" + childNodes[x].InnerText;
                 return convertedNodes;
             }
-            catch (Exception) //Se devuelve null si falla
+            catch (NullReferenceException) //Se devuelve null si no existe el nodo
             {
                 return null;
             }
