@@ -90,12 +90,12 @@ namespace alvivik
             get { return tScrollTimer.Interval; }
             set
             {
-                // With no handler attached, d is null and the call throws. The catch lets the
-                // interval still be set. Handlers get the old interval and then the new one,
-                // before the change is made.
+                // With no handler attached, dScrollSpeedChanged is null and the call throws. The
+                // catch lets the interval still be set. Handlers get the old interval and then the
+                // new one, before the change is made.
                 try
                 {
-                    d(this, new ScrollEventArgs(ScrollEventType.ThumbTrack, tScrollTimer.Interval, value));
+                    dScrollSpeedChanged(this, new ScrollEventArgs(ScrollEventType.ThumbTrack, tScrollTimer.Interval, value));
                 }
                 catch
                 {
@@ -143,17 +143,17 @@ namespace alvivik
         private int iLoopCounter;
         private Image imBackground;
         private int iBorderMargin;
-        private ScrollEventHandler a;
-        private ScrollStartEventHandler b;
-        private ScrollStopEventHandler c;
-        private ScrollSpeedChangeEventHandler d;
+        private ScrollEventHandler dScroll;
+        private ScrollStartEventHandler dScrollStart;
+        private ScrollStopEventHandler dScrollStop;
+        private ScrollSpeedChangeEventHandler dScrollSpeedChanged;
 
         private void tScrollTimer_Tick(object sender, EventArgs e)
         {
             iLoopCounter++;
             try
             {
-                a(this, new ScrollEventArgs(ScrollEventType.SmallIncrement, iLoopCounter));
+                dScroll(this, new ScrollEventArgs(ScrollEventType.SmallIncrement, iLoopCounter));
             }
             catch
             {
@@ -329,38 +329,38 @@ namespace alvivik
         #endregion
 
         #region "events"
-        public event ScrollEventHandler Scroll
+        public new event ScrollEventHandler Scroll
         {
-            add { a = (ScrollEventHandler)(Delegate.Combine(a, value)); }
-            remove { a = (ScrollEventHandler)(Delegate.Remove(a, value)); }
+            add { dScroll = (ScrollEventHandler)(Delegate.Combine(dScroll, value)); }
+            remove { dScroll = (ScrollEventHandler)(Delegate.Remove(dScroll, value)); }
         }
         public event ScrollStartEventHandler ScrollStart
         {
             add
-            { b = (ScrollStartEventHandler)(Delegate.Combine(b, value)); }
+            { dScrollStart = (ScrollStartEventHandler)(Delegate.Combine(dScrollStart, value)); }
             remove
-            { b = (ScrollStartEventHandler)(Delegate.Remove(b, value)); }
+            { dScrollStart = (ScrollStartEventHandler)(Delegate.Remove(dScrollStart, value)); }
         }
         public event ScrollStopEventHandler ScrollStop
         {
             add
             {
-                c = (ScrollStopEventHandler)(Delegate.Combine(c, value));
+                dScrollStop = (ScrollStopEventHandler)(Delegate.Combine(dScrollStop, value));
             }
             remove
             {
-                c = (ScrollStopEventHandler)(Delegate.Remove(c, value));
+                dScrollStop = (ScrollStopEventHandler)(Delegate.Remove(dScrollStop, value));
             }
         }
         public event ScrollSpeedChangeEventHandler ScrollSpeedChanged
         {
             add
             {
-                d = (ScrollSpeedChangeEventHandler)(Delegate.Combine(d, value));
+                dScrollSpeedChanged = (ScrollSpeedChangeEventHandler)(Delegate.Combine(dScrollSpeedChanged, value));
             }
             remove
             {
-                d = (ScrollSpeedChangeEventHandler)(Delegate.Remove(d, value));
+                dScrollSpeedChanged = (ScrollSpeedChangeEventHandler)(Delegate.Remove(dScrollSpeedChanged, value));
             }
         }
         #endregion
@@ -631,7 +631,7 @@ namespace alvivik
             this.tScrollTimer.Start();
             try
             {
-                b(this, new ScrollEventArgs(ScrollEventType.First, iLoopCounter));
+                dScrollStart(this, new ScrollEventArgs(ScrollEventType.First, iLoopCounter));
             }
             catch
             {
@@ -644,7 +644,7 @@ namespace alvivik
             this.tScrollTimer.Stop();
             try
             {
-                c(this, new ScrollEventArgs(ScrollEventType.EndScroll, iLoopCounter));
+                dScrollStop(this, new ScrollEventArgs(ScrollEventType.EndScroll, iLoopCounter));
             }
             catch
             {
