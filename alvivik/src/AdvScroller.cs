@@ -194,7 +194,6 @@ namespace alvivik
 
             for (int i = 0; i <= cScrollItems.Count - 1; i++)
             {
-                int TextPositionX = iBorderMargin;
                 // Every row sits LineMargin below the top of its slot.
                 int CurentOffsetY = iLineMargin;
                 int TextOffsetX = 0;
@@ -204,7 +203,7 @@ namespace alvivik
                 ScrollItem s = cScrollItems[i];
                 iItemOffset = GetScrollItemBlockHeight(i);
                 int iImageWidthPlusPad = 0;
-                int ImagePositionX = TextPositionX;
+                int ImagePositionX = iBorderMargin;
                 if (s.Image != null)
                 { 
                     // Icon width plus the 2-pixel gap to the text.
@@ -236,10 +235,10 @@ namespace alvivik
                     case ItemAlign.Center:
                         // Width / 2 is integer division. Example: Width 301 with text 100 wide
                         // gives 150 - 50 = 100.
-                        TextOffsetX = Convert.ToInt32(Convert.ToSingle(this.Width / 2 - Convert.ToSingle(s.TextSize.Width / 2)));
+                        TextOffsetX = Convert.ToInt32(this.Width / 2 - s.TextSize.Width / 2);
                         if (s.Picture != null)
                         {
-                            PictureOffsetX = Convert.ToInt32(Convert.ToSingle(this.Width / 2 - Convert.ToSingle(s.Picture.Width / 2)));
+                            PictureOffsetX = this.Width / 2 - s.Picture.Width / 2;
                         }
                         if (s.Image != null)
                         {
@@ -251,17 +250,14 @@ namespace alvivik
                                     // gap): the unit starts at 150 - 59 = 91, the icon is at 91
                                     // and the text at 109.
                                     TextOffsetX = Convert.ToInt32(
-                                        Convert.ToSingle(this.Width / 2 
-                                        - Convert.ToSingle(((s.TextSize.Width) + iImageWidthPlusPad) / 2)
-                                        )) + iImageWidthPlusPad;
+                                        this.Width / 2 - (s.TextSize.Width + iImageWidthPlusPad) / 2) + iImageWidthPlusPad;
                                     ImagePositionX = TextOffsetX - iImageWidthPlusPad;
                                     break;
                                 case ImageAlign.Right:
                                     // Centred as one unit with the text first and the icon after
                                     // it.
                                     TextOffsetX = Convert.ToInt32(
-                                        Convert.ToSingle(this.Width / 2 -
-                                        Convert.ToSingle(((s.TextSize.Width) + iImageWidthPlusPad) / 2)));
+                                        this.Width / 2 - (s.TextSize.Width + iImageWidthPlusPad) / 2);
                                     ImagePositionX = TextOffsetX + Convert.ToInt32(s.TextSize.Width + iImagePadding);
                                     break;
                             }
@@ -298,7 +294,7 @@ namespace alvivik
                 {
                     // Picture and text share the same top, so the text is drawn over the picture.
                     int PicY = this.iCurTextPos + iItemOffset + CurentOffsetY;
-                    Rectangle r = new Rectangle(PictureOffsetX, PicY, s.Picture.Width, Convert.ToInt32(s.Picture.Height));
+                    Rectangle r = new Rectangle(PictureOffsetX, PicY, s.Picture.Width, s.Picture.Height);
                     g.DrawImage(s.Picture, r);
                 }
 
@@ -391,11 +387,11 @@ namespace alvivik
             { return null; }
             ScrollItem r = new ScrollItem(this, "");
 
-            char[] cSpace = new char[] { '"' };
+            char[] cQuote = new char[] { '"' };
             // Positions here match sParts and the sParts[n] checks below; keep both in step when
             // adding a key.
             string[] sIdentifiers = new string[] { "Text", "Picture", "ItemIcon", "ItemAlign", "IconAlign", "FontName", "FontColor","FontSize","FontStyle", "IsSpace" };
-            string[] sParts = new string[10];
+            string[] sParts = new string[sIdentifiers.Length];
 
             //parse the line to get the matching identifier
             for (int i = 0; i <= sIdentifiers.Length - 1; i++)
@@ -410,7 +406,7 @@ namespace alvivik
                 {
                     r1 = new Regex("\".*?\"", RegexOptions.Multiline | RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     m = r1.Match(sLocMatch);
-                    sLocMatch = m.ToString().Trim(cSpace).Trim(cSpace);
+                    sLocMatch = m.ToString().Trim(cQuote);
                     // Blank values count as not given.
                     if (sLocMatch.Trim() != "")
                     { sParts[i] = sLocMatch; }
