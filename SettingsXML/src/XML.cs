@@ -38,7 +38,7 @@ namespace SettingsXML
             {
                 xmlDoc.Load(sFileName);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw new RegistryOperationsException();
             }
@@ -70,7 +70,7 @@ namespace SettingsXML
                 try {
                 xmlDoc.Load(sFileName);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     throw new RegistryOperationsException();
                 }
